@@ -3,7 +3,6 @@ using System.Reflection;
 using HarmonyLib;
 using UnityEngine;
 using Facepunch;
-using Network;
 
 namespace NoWorkbench
 {
@@ -15,7 +14,7 @@ namespace NoWorkbench
         /// that joining player's client.
         /// </summary>
         [HarmonyPostfix]
-        static void Postfix(BasePlayer __instance) => __instance.ClientRPCPlayer<int>((Connection)null, __instance, "craftMode", 1);
+        static void Postfix(BasePlayer __instance) => __instance.ClientRPCPlayer(null, __instance, "craftMode", 1);
     }
 
     [HarmonyPatch(typeof(Bootstrap), "StartupShared")]
@@ -24,7 +23,7 @@ namespace NoWorkbench
         [HarmonyPrefix]
         static bool Prefix()
         {
-            UnityEngine.Debug.Log("[Harmony] Loaded: NoWorkbench by Syvelio.");
+            Debug.Log("[Harmony] Loaded: NoWorkbench by Syvelio.");
             return true;
         }
 
